@@ -1,0 +1,11 @@
+public partial class Interpreter
+{
+    private void PushNegatedCell()
+    {
+        Interpreter.Cell A;
+
+        A = this.slots.Pop();
+        // Result is always a DoubleValue, whatever type the popped cell held.
+        this.slots.Push(new DoubleValue(-A.GetDouble()));
+    }
+}

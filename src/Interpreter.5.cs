@@ -1,0 +1,16 @@
+using System.Windows.Forms;
+
+public partial class Interpreter
+{
+    /// <summary>
+    /// Pops two operands and pushes their double sum.
+    /// </summary>
+    private void PushDoubleSum()
+    {
+        // The first pop takes the top operand, which becomes the right-hand addend.
+        Operand operand = registers.Reserve();
+        double x = registers.Reserve().AsDouble();
+        double y = operand.AsDouble();
+        registers.AddSlot(new DoubleValue(x + y));
+    }
+}

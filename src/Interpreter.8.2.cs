@@ -1,0 +1,15 @@
+public partial class Interpreter
+{
+	private SlotTable slots;
+
+	private InputReader reader;
+
+	/// <summary>
+	/// Reads the inline 32-bit operand and pushes it as an integer.
+	/// </summary>
+	private void Emit2()
+	{
+		int value = reader.ReadInt32();
+		slots.Push(new IntValue(value));
+	}
+}

@@ -1,0 +1,21 @@
+public partial class Interpreter
+{
+	private void CompareAndPush()
+	{
+		int num = 0;
+		Operand obj = registers.Reserve();
+		object obj2 = registers.Reserve().GetObject();
+		// Second reserved operand is the one checked for null below; reversing order swaps roles.
+		object obj3 = obj.GetObject();
+		if (obj2 == obj3)
+		{
+			// Same-object result code; also taken when both operands are null.
+			num = 162639382;
+		}
+		else if (obj2 == null)
+		{
+			num = 1224973738;
+		}
+		registers.AddSlot(new IntValue(num));
+	}
+}
