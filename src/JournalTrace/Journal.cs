@@ -129,4 +129,65 @@ namespace JournalTrace
             return $"EventType: {EventType}, Namespace: {Namespace}, EventTime: {EventTime}, EventType: {EventType}, ResourceId: {ResourceId}";
         }
     }
+
+    /// <summary>
+    /// The value of an extended-JSON $timestamp. Timestamp holds its seconds, "t".
+    /// </summary>
+    public class TimestampInfo
+    {
+        [JsonPropertyName("t")]
+        public long? Timestamp { get; set; }
+
+        public override string? ToString()
+        {
+            return $"{Timestamp}";
+        }
+    }
+
+    /// <summary>
+    /// IsDone decides whether the record shows as Processed or Not Yet.
+    /// </summary>
+    public class AffectedReplicaSet
+    {
+        [JsonPropertyName("ReplicaSet")]
+        public string? ReplicaSet { get; set; }
+        [JsonPropertyName("Snapshot")]
+        public string? Snapshot { get; set; }
+        [JsonPropertyName("Version")]
+        public string? Version { get; set; }
+        [JsonPropertyName("Uuid")]
+        public string? Uuid { get; set; }
+        [JsonPropertyName("Log")]
+        public List<string>? Log { get; set; }
+        [JsonPropertyName("IsDone")]
+        public bool IsDone { get; set; }
+
+        public override string? ToString()
+        {
+            return $"ReplicaSet: {ReplicaSet}, Snapshot: {Snapshot}, Version: {Version}, Uuid: {Uuid}, Log: {string.Join("; ", Log ?? new List<string>())}, IsDone: {IsDone}";
+        }
+    }
+
+    /// <summary>
+    /// The operation's document. Only its _id is kept, left as object like MorePredicate.
+    /// </summary>
+    public class ResourceId
+    {
+        [JsonPropertyName("_id")]
+        public object? Id { get; set; }
+
+        public override string? ToString()
+        {
+            return $"{Id}";
+        }
+    }
+
+    /// <summary>
+    /// Nothing reads the members of these, so they are left out and ignored on load.
+    /// </summary>
+    public class UuidInfo { }
+    public class RootInfo { }
+    public class LsidInfo { }
+    public class PreviousOperationTime { }
+    public class PostImageOperationTime { }
 }
