@@ -63,13 +63,10 @@ namespace JournalTrace.Tests
             return seen;
         }
 
-        private (string? title, string? message) Load(string? json)
+        private (string? title, string? message) Load(string json)
         {
-            if (json != null)
-            {
-                File.WriteAllText(path, json);
-            }
-            form.Controls["txtJournalPath"].Text = json == null ? path + ".missing" : path;
+            File.WriteAllText(path, json);
+            form.Controls["txtJournalPath"].Text = path;
             return Click("btnLoad");
         }
 
@@ -118,9 +115,11 @@ namespace JournalTrace.Tests
         {
             Load(Journal);
 
-            Assert.Equal(("Error", "File not found."), Load(null));
-            form.Controls["txtJournalPath"].Text = "";
-            Assert.Equal(("Error", "File not found."), Click("btnLoad"));
+            foreach (string missing in new[] { path + ".missing", "" })
+            {
+                form.Controls["txtJournalPath"].Text = missing;
+                Assert.Equal(("Error", "File not found."), Click("btnLoad"));
+            }
             Assert.Equal(2, Grid.Rows.Count);
         }
 
