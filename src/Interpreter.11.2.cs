@@ -24,10 +24,14 @@ public partial class Interpreter
 
         public override unsafe object GetBoxedValue()
         {
-            if (valueType.IsValueType)
+            // Primitives other than IntPtr and UIntPtr take the typed switch below, at their managed
+            // size: the marshaller would take a char as one byte and a bool as four.
+            if (valueType.IsValueType && (!valueType.IsPrimitive || Type.GetTypeCode(valueType) == TypeCode.Object))
                 return Marshal.PtrToStructure(pointer, valueType);
             switch (Type.GetTypeCode(valueType))
             {
+                case TypeCode.Boolean:
+                    return *(bool*)(void*)pointer;
                 case TypeCode.Char:
                     return (char)(*(ushort*)(void*)pointer);
                 case TypeCode.SByte:
@@ -64,7 +68,7 @@ public partial class Interpreter
             Cell cell = value as Cell;
             if (cell != null)
                 value = cell.GetTypedWrapper(valueType).GetBoxedValue();
-            if (valueType.IsValueType)
+            if (valueType.IsValueType && (!valueType.IsPrimitive || Type.GetTypeCode(valueType) == TypeCode.Object))
             {
                 // Passing false means the old contents at pointer are overwritten without being
                 // freed first.
@@ -73,6 +77,9 @@ public partial class Interpreter
             }
             switch (Type.GetTypeCode(valueType))
             {
+                case TypeCode.Boolean:
+                    *(bool*)(void*)pointer = Convert.ToBoolean(value);
+                    break;
                 case TypeCode.Char:
                     *(char*)(void*)pointer = Convert.ToChar(value);
                     break;

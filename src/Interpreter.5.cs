@@ -5,7 +5,7 @@ public partial class Interpreter
     /// <summary>
     /// Pops two operands and pushes their double sum.
     /// </summary>
-    private void PushDoubleSum()
+    private void AddAndEmit()
     {
         // The first pop takes the top operand, which becomes the right-hand addend.
         Operand operand = registers.Reserve();

@@ -1,9 +1,5 @@
 public partial class Interpreter
 {
-	private SlotTable slots;
-
-	private InputReader reader;
-
 	/// <summary>
 	/// Reads the inline 32-bit operand and pushes it as an integer.
 	/// </summary>

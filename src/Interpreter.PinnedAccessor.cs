@@ -12,10 +12,14 @@ public partial class Interpreter {
 		}
 
 		public override object GetValue() {
-			if (elementType.IsValueType) {
+			// Primitives other than IntPtr and UIntPtr take the typed switch below, at their managed
+			// size: the marshaller would take a char as one byte and a bool as four.
+			if (elementType.IsValueType && (!elementType.IsPrimitive || Type.GetTypeCode(elementType) == TypeCode.Object)) {
 				return Marshal.PtrToStructure(address, elementType);
 			}
 			switch (Type.GetTypeCode(elementType)) {
+			case TypeCode.Boolean:
+				return Marshal.ReadByte(address) != 0;
 			case TypeCode.Char:
 				return (char)Marshal.ReadInt16(address);
 			case TypeCode.SByte:
@@ -97,13 +101,16 @@ public partial class Interpreter {
 			if (operand != null) {
 				value = operand.WrapAs(elementType).GetValue();
 			}
-			if (elementType.IsValueType) {
+			if (elementType.IsValueType && (!elementType.IsPrimitive || Type.GetTypeCode(elementType) == TypeCode.Object)) {
 				// Passing false means whatever the address held before is not freed before being
 				// overwritten.
 				Marshal.StructureToPtr(value, address, false);
 				return;
 			}
 			switch (Type.GetTypeCode(elementType)) {
+			case TypeCode.Boolean:
+				Marshal.WriteByte(address, Convert.ToBoolean(value) ? (byte)1 : (byte)0);
+				return;
 			case TypeCode.Char:
 				Marshal.WriteInt16(address, Convert.ToChar(value));
 				return;
@@ -180,10 +187,12 @@ public partial class Interpreter {
 		}
 
 		/// <summary>
-		/// The copy receives this pin handle instead of pinning the target again.
+		/// A pinned target is pinned again for the copy, so releasing either one leaves the other's
+		/// handle and address valid.
 		/// </summary>
 		public override Operand CreateAccessor() {
-			return new PinnedAccessor(GetValue(), pinHandle);
+			object target = GetValue();
+			return new PinnedAccessor(target, pinHandle.IsAllocated ? GCHandle.Alloc(target, GCHandleType.Pinned) : pinHandle);
 		}
 
 		public override IntPtr AsIntPtr() {
