@@ -3,8 +3,8 @@ public partial class Interpreter {
     /// Pops target first, then value; swapping the two calls reverses the assignment.
     /// </summary>
     private void Link() {
-        Interpreter.Operand target = registers.Reserve();
-        Interpreter.Operand value = registers.Reserve();
+        Interpreter.Operand target = registers.Pop();
+        Interpreter.Operand value = registers.Pop();
         target.Assign(value);
     }
 }

@@ -8,9 +8,9 @@ public partial class Interpreter
     private void AddAndEmit()
     {
         // The first pop takes the top operand, which becomes the right-hand addend.
-        Operand operand = registers.Reserve();
-        double x = registers.Reserve().AsDouble();
+        Operand operand = registers.Pop();
+        double x = registers.Pop().AsDouble();
         double y = operand.AsDouble();
-        registers.AddSlot(new DoubleValue(x + y));
+        registers.Push(new DoubleValue(x + y));
     }
 }

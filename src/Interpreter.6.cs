@@ -15,6 +15,6 @@ public partial class Interpreter
 			while ((int)((byte)((int)(state % 3811925811u) % (int)~state) * state) <= ~(-(int)state / 347930790));
 		}
 		// The handle wraps bqx of the operand and is pushed as a new register slot.
-		registers.AddSlot(new Handle(bqx(value)));
+		registers.Push(new Handle(bqx(value)));
 	}
 }

@@ -4,22 +4,22 @@ public partial class Interpreter
     {
         // The first value taken is the top of the stack, which is the divisor; reading it before
         // the dividend keeps the operand order right.
-        Operand divisorOperand = registers.Reserve();
-        float dividend = registers.Reserve().AsSingle();
+        Operand divisorOperand = registers.Pop();
+        float dividend = registers.Pop().AsSingle();
         float divisor = divisorOperand.AsSingle();
-        registers.AddSlot(new FloatValue(dividend / divisor));
+        registers.Push(new FloatValue(dividend / divisor));
     }
 
     private void RunDispatchLoop()
     {
-        Operand rightOperand = registers.Reserve();
-        uint left = registers.Reserve().AsUInt32();
+        Operand rightOperand = registers.Pop();
+        uint left = registers.Pop().AsUInt32();
         uint right = rightOperand.AsUInt32();
         // Adding as uint then casting wraps on overflow.
-        registers.AddSlot(new IntValue((int)(left + right)));
+        registers.Push(new IntValue((int)(left + right)));
 
         short index = reader.ReadShort();
         Operand value = registers[index];
-        registers.AddSlot(value.Clone());
+        registers.Push(value.Clone());
     }
 }

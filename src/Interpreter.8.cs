@@ -2,9 +2,9 @@ public partial class Interpreter {
     private void MultiplyAndEmit() {
         double factor;
         // Pops the top operand first; the second pop is the one beneath.
-        Interpreter.Operand top = registers.Reserve();
-        double value = registers.Reserve().AsDouble();
+        Interpreter.Operand top = registers.Pop();
+        double value = registers.Pop().AsDouble();
         factor = top.AsDouble();
-        registers.AddSlot(new Interpreter.DoubleValue(value * factor));
+        registers.Push(new Interpreter.DoubleValue(value * factor));
     }
 }

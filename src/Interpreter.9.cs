@@ -7,6 +7,6 @@ public partial class Interpreter {
         value = this.reader.ReadInt64();
 
         // Register gets the operand wrapped as a LongValue.
-        this.registers.AddSlot(new LongValue(value));
+        this.registers.Push(new LongValue(value));
     }
 }

@@ -3,8 +3,8 @@ public partial class Interpreter
 	private void CompareAndPush()
 	{
 		int num = 0;
-		Operand obj = registers.Reserve();
-		object obj2 = registers.Reserve().GetObject();
+		Operand obj = registers.Pop();
+		object obj2 = registers.Pop().GetObject();
 		// Second reserved operand is the one checked for null below; reversing order swaps roles.
 		object obj3 = obj.GetObject();
 		if (obj2 == obj3)
@@ -16,6 +16,6 @@ public partial class Interpreter
 		{
 			num = 1224973738;
 		}
-		registers.AddSlot(new IntValue(num));
+		registers.Push(new IntValue(num));
 	}
 }
