@@ -153,9 +153,9 @@ public partial class Interpreter
         public override unsafe IntPtr GetIntPtr()
         {
             long value;
-            // When Cell.SentinelValue is 4, only four bytes are read and sign-extended into the
+            // When Cell.PointerSize is 4, only four bytes are read and sign-extended into the
             // long. Otherwise all eight bytes are read.
-            if (Cell.SentinelValue == 4)
+            if (Cell.PointerSize == 4)
                 value = *(int*)(void*)pointer;
             else
                 value = *(long*)(void*)pointer;
@@ -167,7 +167,7 @@ public partial class Interpreter
             long value;
             // This splits the same way as GetIntPtr, but the four-byte read is unsigned, so it is
             // zero-extended: 0xFFFFFFFF becomes 4294967295, not -1.
-            if (Cell.SentinelValue == 4)
+            if (Cell.PointerSize == 4)
                 value = *(uint*)(void*)pointer;
             else
                 value = *(long*)(void*)pointer;

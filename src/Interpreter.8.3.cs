@@ -97,7 +97,7 @@ public partial class Interpreter {
         }
 
         static unsafe Operand() {
-            InstanceSize = IntPtr.Size;
+            PointerSize = IntPtr.Size;
             // Picks the first public method with exactly two parameters whose first is void*.
             // WriteToPointer has that shape, and if nothing matches, ConversionMethod stays unset.
             var methods = typeof(Operand).GetMethods();

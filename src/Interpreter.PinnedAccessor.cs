@@ -66,8 +66,8 @@ public partial class Interpreter {
 		}
 
 		public override nuint AsNUInt() {
-			// An InstanceSize of 4 selects a 32-bit read. Any other size reads 64 bits.
-			if (Operand.InstanceSize == 4) {
+			// A PointerSize of 4 selects a 32-bit read. Any other size reads 64 bits.
+			if (Operand.PointerSize == 4) {
 				return new UIntPtr((uint)Marshal.ReadInt32(address));
 			}
 			return new UIntPtr((ulong)Marshal.ReadInt64(address));
@@ -82,7 +82,7 @@ public partial class Interpreter {
 		}
 
 		public override IntPtr AsIntPtr() {
-			if (Operand.InstanceSize != 4) {
+			if (Operand.PointerSize != 4) {
 				return new IntPtr(Marshal.ReadInt64(address));
 			}
 			return new IntPtr(Marshal.ReadInt32(address));
@@ -258,7 +258,7 @@ public partial class Interpreter {
 		}
 
 		public override nuint AsNUInt() {
-			if (Operand.InstanceSize != 4) {
+			if (Operand.PointerSize != 4) {
 				return new UIntPtr((ulong)value);
 			}
 			return new UIntPtr((uint)value);
@@ -269,7 +269,7 @@ public partial class Interpreter {
 		}
 
 		public override IntPtr AsIntPtr() {
-			if (Operand.InstanceSize != 4) {
+			if (Operand.PointerSize != 4) {
 				return new IntPtr((long)value);
 			}
 			return new IntPtr((int)value);
