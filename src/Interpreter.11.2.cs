@@ -271,14 +271,14 @@ public partial class Interpreter
             // Queued frames are dropped from the head of the pool while they share the current
             // frame's key and their bvb is 171 or 226. The loop stops at the first entry that
             // fails either test, or when the pool is empty.
-            int key = current.AB2A4226();
-            while (pool.B7152F9F() != 0
-                && pool.ahx().AB2A4226() == key
-                && ((int)pool.ahx().bvb() == 171 || (int)pool.ahx().bvb() == 226))
+            int key = current.GetKey();
+            while (pool.Count() != 0
+                && pool.Peek().GetKey() == key
+                && ((int)pool.Peek().bvb() == 171 || (int)pool.Peek().bvb() == 226))
             {
-                pool.B1B73C8C();
+                pool.Take();
             }
-            int result = current.buz();
+            int result = current.GetResult();
             // current is cleared after its result is taken, so Assign must be called again before
             // the next GetValue.
             current = null;
@@ -294,17 +294,17 @@ public partial class Interpreter
 
         public int CountPending()
         {
-            return pool.B7152F9F();
+            return pool.Count();
         }
 
         public void Attach(Frame frame)
         {
-            pool.ahy(frame);
+            pool.Add(frame);
         }
 
         public Frame Rent()
         {
-            return pool.B1B73C8C();
+            return pool.Take();
         }
 
         public void Assign(Frame frame)
@@ -314,7 +314,7 @@ public partial class Interpreter
 
         public Frame Peek()
         {
-            return pool.ahx();
+            return pool.Peek();
         }
 
         public Frame GetCurrent()

@@ -14,7 +14,7 @@ public partial class Interpreter
 			}
 			while ((int)((byte)((int)(state % 3811925811u) % (int)~state) * state) <= ~(-(int)state / 347930790));
 		}
-		// The handle wraps bqx of the operand and is pushed as a new register slot.
-		registers.Push(new Handle(bqx(value)));
+		// The handle wraps what the operand resolves to and is pushed as a new register slot.
+		registers.Push(new Handle(ResolveToken(value)));
 	}
 }

@@ -4,7 +4,7 @@ public partial class Interpreter
     private InputReader reader;
     private unsafe void WriteDoubleBits()
     {
-        long e = reader.E99EDCA4();
+        long e = reader.ReadInt64();
         // Reuses the raw bits rather than converting the number.
         slots.Push(new DoubleValue(*(double*)&e));
     }
