@@ -1,6 +1,6 @@
 public partial class Interpreter
 {
-private void SendCombinedLong()
+private void PushLongNand()
 {
 Interpreter.Operand operand = this.registers.Pop();
 ulong first = ~this.registers.Pop().AsUInt64();

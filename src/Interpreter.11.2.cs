@@ -10,7 +10,7 @@ public partial class Interpreter
         static PointerSlot()
         {
             // This cache is shared by every PointerSlot and is safe to use from several threads.
-            typeCodes = new ConcurrentDictionary<Type, CopyAction>();
+            copyActions = new ConcurrentDictionary<Type, CopyAction>();
         }
 
         /// <summary>

@@ -5,12 +5,12 @@ public partial class Interpreter
 {
     private void EmitPairs2()
     {
-        Interpreter.Operand c = registers.Pop();
-        Interpreter.Operand e = registers.Pop();
+        Interpreter.Operand right = registers.Pop();
+        Interpreter.Operand left = registers.Pop();
         short f = unchecked((short)1108162673);
         do
         {
-            registers.Push(Interpreter.IntValue.EB862829(e, c));
+            registers.Push(Interpreter.IntValue.EB862829(left, right));
         } while ((uint)(f * -1264600812) <= (uint)((-618460493 * f | f % (f * -231181432)) / (f + -1818956151 << f)));
     }
 
@@ -18,13 +18,13 @@ public partial class Interpreter
     /// Operands come off in stack order: the shift count is on top, with the 64-bit value beneath
     /// it.
     /// </summary>
-    private void EmitShifted2()
+    private void ShiftRightUnsignedInt64()
     {
-        Interpreter.Operand f = registers.Pop();
-        ulong c = registers.Pop().AsUInt64();
-        int e = f.AsInt32();
+        Interpreter.Operand shiftOperand = registers.Pop();
+        ulong value = registers.Pop().AsUInt64();
+        int shift = shiftOperand.AsInt32();
         // The unsigned shift fills with zeros, and C# uses only the low six bits of the count, so
         // 65 shifts by 1.
-        registers.Push(new Interpreter.LongValue((long)c >>> e));
+        registers.Push(new Interpreter.LongValue((long)value >>> shift));
     }
 }

@@ -1,9 +1,9 @@
 public partial class Interpreter
 {
-	private void EmitShortPair()
+	private void PushInt16()
 	{
 		// The signed 16-bit operand comes next in the instruction stream.
-		short num4 = this.reader.ReadInt16();
-		this.registers.Push(new Interpreter.ShortValue(num4));
+		short value = this.reader.ReadInt16();
+		this.registers.Push(new Interpreter.ShortValue(value));
 	}
 }

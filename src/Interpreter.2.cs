@@ -2,16 +2,14 @@ using System.Windows.Forms;
 
 public partial class Interpreter
 {
-    private void StoreComputedValue()
+    private void ShiftRightUnsignedInt32()
     {
-        int shift;
-        uint value;
         ushort mask = unchecked((ushort)(-433941068));
         // The top of the stack is the shift count; the value to shift lies beneath it, so the pop
         // order matters.
         Interpreter.Operand operand = registers.Pop();
-        value = registers.Pop().AsUInt32();
-        shift = operand.AsInt32();
+        uint value = registers.Pop().AsUInt32();
+        int shift = operand.AsInt32();
         // The uint shift fills with zeros, and the result is cast back to int.
         registers.Push(new Interpreter.IntValue((int)(value >> (shift & mask - 38293))));
     }

@@ -2,10 +2,8 @@ public partial class Interpreter
 {
     private void PushNegatedCell()
     {
-        Interpreter.Cell A;
-
-        A = this.slots.Pop();
+        Interpreter.Cell cell = this.slots.Pop();
         // Result is always a DoubleValue, whatever type the popped cell held.
-        this.slots.Push(new DoubleValue(-A.GetDouble()));
+        this.slots.Push(new DoubleValue(-cell.GetDouble()));
     }
 }

@@ -1,6 +1,6 @@
 public partial class Interpreter
 {
-    private void PushLong()
+    private void PushLongNor()
     {
         Operand right = registers.Pop();
         ulong left = ~registers.Pop().AsULong();

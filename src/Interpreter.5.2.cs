@@ -1,5 +1,5 @@
 public partial class Interpreter {
-    private void EmitPair4() {
+    private void MultiplyWideLongs() {
         // The top of the stack is the right operand, so pop it first.
         Cell right = slots.Pop();
         Cell left = slots.Pop();

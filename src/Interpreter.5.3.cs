@@ -8,7 +8,7 @@ public partial class Interpreter
         registers.Push(new FloatValue(left * rightValue));
     }
 
-    private void PushCombined2()
+    private void DivideLongs()
     {
         // The divisor sits on top, so it pops first; swapping these pops would invert the
         // quotient.
@@ -17,7 +17,7 @@ public partial class Interpreter
         registers.Push(LongValue.Divide(dividend, divisor));
     }
 
-    private void PushConditionalResult()
+    private void ModuloInts()
     {
         // As in division, the divisor pops before the dividend.
         Operand divisor = registers.Pop();

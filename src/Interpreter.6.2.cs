@@ -9,7 +9,7 @@ public partial class Interpreter
 		this.slots.Push(new IntValue((int)(left + right)));
 	}
 
-	private void PushCombined3()
+	private void CombineInts()
 	{
 		Cell second = this.slots.Pop();
 		Cell first = this.slots.Pop();

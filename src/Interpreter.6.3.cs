@@ -1,11 +1,10 @@
 public partial class Interpreter {
-    private void DivideFloats2() {
+    private void ModuloFloats() {
         // Top of stack is the divisor, so it is popped first.
-        Interpreter.Operand f = registers.Pop();
-        float c;
-        float e = registers.Pop().AsSingle();
-        c = f.AsSingle();
+        Interpreter.Operand divisorOperand = registers.Pop();
+        float dividend = registers.Pop().AsSingle();
+        float divisor = divisorOperand.AsSingle();
         // A zero divisor yields NaN here, not an exception.
-        registers.Push(new Interpreter.FloatValue(e % c));
+        registers.Push(new Interpreter.FloatValue(dividend % divisor));
     }
 }

@@ -1,6 +1,6 @@
 public partial class Interpreter
 {
-	private void FlushValues()
+	private void PushResolvedToken()
 	{
 		int value = default;
 		uint state = 0u;

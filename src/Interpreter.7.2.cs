@@ -2,18 +2,18 @@ public partial class Interpreter
 {
     private SlotTable slots;
     private InputReader reader;
-    private unsafe void WriteDoubleBits()
+    private unsafe void PushDoubleBits()
     {
-        long e = reader.ReadInt64();
+        long bits = reader.ReadInt64();
         // Reuses the raw bits rather than converting the number.
-        slots.Push(new DoubleValue(*(double*)&e));
+        slots.Push(new DoubleValue(*(double*)&bits));
     }
-    private void WriteRatio()
+    private void DivideDoubles()
     {
         // Divisor is on top, so it pops before the dividend.
-        Cell f = slots.Pop();
-        double c = slots.Pop().GetDouble();
-        double e = f.GetDouble();
-        slots.Push(new DoubleValue(c / e));
+        Cell divisorCell = slots.Pop();
+        double dividend = slots.Pop().GetDouble();
+        double divisor = divisorCell.GetDouble();
+        slots.Push(new DoubleValue(dividend / divisor));
     }
 }

@@ -10,7 +10,7 @@ public partial class Interpreter
         registers.Push(new FloatValue(dividend / divisor));
     }
 
-    private void RunDispatchLoop()
+    private void AddAndCopyRegister()
     {
         Operand rightOperand = registers.Pop();
         uint left = registers.Pop().AsUInt32();

@@ -3,7 +3,7 @@ public partial class Interpreter
 	/// <summary>
 	/// Reads the inline 32-bit operand and pushes it as an integer.
 	/// </summary>
-	private void Emit2()
+	private void PushInt32()
 	{
 		int value = reader.ReadInt32();
 		slots.Push(new IntValue(value));

@@ -1,5 +1,5 @@
 public partial class Interpreter {
-  void EmitPair5()
+  void PushIndexedBinding()
   {
     // Pop order matters: the top cell holds the integer, the one below the object.
     Cell first = this.slots.Pop();

@@ -206,8 +206,7 @@ public partial class Interpreter {
 		}
 
 		public override unsafe nuint AsNUInt() {
-			IntPtr intPtr = AsIntPtr();
-			return new UIntPtr(intPtr.ToPointer());
+			return new UIntPtr(AsIntPtr().ToPointer());
 		}
 
 		/// <summary>

@@ -2,20 +2,20 @@ public partial class Interpreter
 {
 	private void CompareAndPush()
 	{
-		int num = 0;
-		Operand obj = registers.Pop();
-		object obj2 = registers.Pop().GetObject();
-		// Second reserved operand is the one checked for null below; reversing order swaps roles.
-		object obj3 = obj.GetObject();
-		if (obj2 == obj3)
+		int result = 0;
+		Operand first = registers.Pop();
+		object second = registers.Pop().GetObject();
+		// Second popped operand is the one checked for null below; reversing order swaps roles.
+		object firstValue = first.GetObject();
+		if (second == firstValue)
 		{
 			// Same-object result code; also taken when both operands are null.
-			num = 162639382;
+			result = 162639382;
 		}
-		else if (obj2 == null)
+		else if (second == null)
 		{
-			num = 1224973738;
+			result = 1224973738;
 		}
-		registers.Push(new IntValue(num));
+		registers.Push(new IntValue(result));
 	}
 }

@@ -1,6 +1,6 @@
 public partial class Interpreter
 {
-    private void StoreCombined()
+    private void MultiplyWideInts()
     {
         // Right operand is on top, so it pops first.
         Operand right = registers.Pop();
@@ -8,7 +8,7 @@ public partial class Interpreter
         registers.Push(IntValue.MultiplyWide(left, right));
     }
 
-    private void StoreSum()
+    private void AddLongs()
     {
         Operand right = registers.Pop();
         ulong left = registers.Pop().AsULong();

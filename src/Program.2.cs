@@ -1,6 +1,6 @@
 public partial class Interpreter
 {
-    private void EmitEpilogue()
+    private void RemainderIntPtrs()
     {
         // Divisor is on top and pops first; swapping these inverts operands.
         Operand divisor = registers.Pop();
