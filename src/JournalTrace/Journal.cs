@@ -91,7 +91,7 @@ namespace JournalTrace
         [JsonPropertyName("h")]
         public int? Hash { get; set; }
         [JsonPropertyName("ui")]
-        public UuidInfo? Uui { get; set; }
+        public UuidInfo? Uuid { get; set; }
         [JsonPropertyName("ns")]
         public string? Namespace { get; set; }
         [JsonPropertyName("wall")]
