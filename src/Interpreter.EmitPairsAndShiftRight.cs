@@ -1,6 +1,3 @@
-using System.Windows;
-
-
 public partial class Interpreter
 {
     private void EmitPairs2()

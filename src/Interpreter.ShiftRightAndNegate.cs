@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-
 public partial class Interpreter
 {
     private void ShiftRightUnsignedInt32()
